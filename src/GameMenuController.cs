@@ -4,6 +4,7 @@ using TMPro;
 using PaperPlaneTools;
 using System.Collections;
 using System.Diagnostics;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Drives the in-level pause, help/tutorial and game-over panels. While any of them is up, the
@@ -316,6 +317,8 @@ public class GameMenuController : MonoBehaviour {
 	}
 
     private void Start() {
+		sessionWatch.Start();
+
     	if(levelText != null) {
 			TextMeshPro levelTextRenderer = levelText.GetComponent<TextMeshPro>();
 			int totalLevel = 0;
