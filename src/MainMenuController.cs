@@ -182,7 +182,7 @@ public class MainMenuController : MonoBehaviour {
     }
 
 	//Reset All Data Button
-    private void ResetPlayerPrefs() {
+    public void ResetPlayerPrefs() {
         // Deletes every key, including progress, counters, tutorial flags and sound settings. The
         // defaults then apply: sound on, tutorials unseen.
         PlayerPrefs.DeleteAll();

@@ -6,11 +6,10 @@ public class TutorialSystem : MonoBehaviour {
     public GameObject waypointHelp;
 
     void Start () {
-        // Listeners are registered only on planet 1 level 1, until the first hint is dismissed.
-        // Once that flag is saved, later loads register none, so the transport and second pilot
-        // hints can't appear either.
+        // Listeners are registered only on planet 1 level 1, until the last hint is dismissed; each
+        // handler checks its own flag.
         if (GameState.Instance != null && GameState.Instance.currentPlanet == 1 && GameState.Instance.currentLevel == 1 &&
-            PlayerPrefs.GetInt("DidShowFirstHelp", 0) == 0) {
+            PlayerPrefs.GetInt("DidShowThirdHelp", 0) == 0) {
 
             LeanTween.addListener(this.gameObject, 1, this.ShowPilotFirstHelp);
             LeanTween.addListener(this.gameObject, 2, this.HidePilotFirstHelp);

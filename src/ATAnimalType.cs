@@ -1,0 +1,9 @@
+public enum ATAnimalType
+{
+    Mouse,
+    Cat,
+    Dog,
+    Wolf,
+    Lion,
+    Monkey
+}

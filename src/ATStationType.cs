@@ -1,0 +1,7 @@
+public enum ATStationType
+{
+    Transport,
+    Start,
+    Destination,
+    Outpost
+}
