@@ -70,11 +70,11 @@ public static class SoundManager
     private const string sfxMutedKey = "SoundManager.SFXMuted";
     private const string musicMutedKey = "SoundManager.MusicMuted";
 
-    public static bool sfxMuted {
+    private static bool sfxMuted {
         get { return PlayerPrefs.GetInt(sfxMutedKey, 0) == 1; }
     }
 
-    public static bool musicMuted {
+    private static bool musicMuted {
         get { return PlayerPrefs.GetInt(musicMutedKey, 0) == 1; }
     }
 

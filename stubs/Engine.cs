@@ -281,8 +281,8 @@ namespace UnityEngine
         /// Builds the objects of a scene by name; set by the program that hosts the game.
         /// </summary>
         public static System.Action<string> sceneBuilder;
-        public static double time;
-        public static int frameCount;
+        internal static double time;
+        internal static int frameCount;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
