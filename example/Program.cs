@@ -179,7 +179,7 @@ public static class Program
         if(animator != null) {
             System.Console.WriteLine("  animation: " + animator.state + string.Concat(animator.bools.Select(b => ", " + b.Key + " " + b.Value)));
         }
-        var text = target.GetComponent<TMPro.TMP_Text>() ?? target.GetComponentInChildren<TMPro.TMP_Text>();
+        var text = target.GetComponentInChildren<TMPro.TMP_Text>();
         if(text != null) {
             System.Console.WriteLine("  text: " + text.text + " " + text.color);
         }

@@ -88,12 +88,15 @@ namespace UnityEngine
             get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
+        /// <summary>
+        /// Scripts on the objects whose activity in the hierarchy changes get OnEnable or OnDisable.
+        /// </summary>
         public void SetActive(bool value) {
-            var wasActive = activeInHierarchy;
+            var wasActive = Subtree().Where(go => go.activeInHierarchy).ToList();
             active = value;
-            if(wasActive != activeInHierarchy) {
-                Engine.ActiveChanged(this, !wasActive);
-            }
+            var nowActive = Subtree().Where(go => go.activeInHierarchy).ToList();
+            Engine.ActiveChanged(nowActive.Except(wasActive), "OnEnable");
+            Engine.ActiveChanged(wasActive.Except(nowActive), "OnDisable");
         }
 
         private void Attach(Component c) {
@@ -401,11 +404,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void ActiveChanged(GameObject go, bool nowActive) {
-            foreach(var child in go.Subtree().Where(o => o.activeSelf).ToList()) {
-                foreach(var m in child.components.OfType<MonoBehaviour>().Where(c => c.awoken && c.enabled).ToList()) {
-                    Send(m, nowActive ? "OnEnable" : "OnDisable");
-                }
+        internal static void ActiveChanged(IEnumerable<GameObject> changed, string message) {
+            foreach(var m in changed.SelectMany(go => go.components).OfType<MonoBehaviour>().Where(c => c.awoken && c.enabled).ToList()) {
+                Send(m, message);
             }
         }
 
