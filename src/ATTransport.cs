@@ -89,6 +89,9 @@ public class ATTransport : ATStation
         // A fraction below 1 stops short along the line; 0.5 stops halfway and then turns back.
         var destination = percent < 1f ? Position + distance.normalized * distance.magnitude * percent : station.dockPosition;
         var opts = percent < 1f ? tweenDict : null;
+        // Cleared before the trip starts, so while the craft is moving it counts as docked
+        // nowhere, and an instant arrival can dock it.
+        _attachedStation = null;
         if(animated) {
             LeanTween.move(gameObject, destination, 1f).setEase(LeanTweenType.easeOutQuad).setOnComplete(DestinationReachedWithShake).setOnCompleteParam(opts);
             ATsSoundManager.Instance.Move();
@@ -96,9 +99,6 @@ public class ATTransport : ATStation
             gameObject.transform.position = destination;
             DestinationReached(opts,false);
         }
-        // Cleared after the tween starts, so while the craft is moving it counts as docked
-        // nowhere.
-        _attachedStation = null;
     }
 
     /// <summary>

@@ -190,6 +190,8 @@ public class JobTests : Play
         Assert.Equal(ATFacade.Instance.outpost, Transport.attachedStation);
         Do("tap Start", "wait 2");
         Assert.Equal(start, Transport.attachedStation);
+        Transport.TransportToStation(ATFacade.Instance.destination, 1f, false);
+        Assert.Equal(ATFacade.Instance.destination, Transport.attachedStation);
     }
 
     [Fact]
