@@ -70,7 +70,7 @@ public class ATsSoundManager : MonoBehaviour
                     SoundManager.PlaySFX("LionAngry");
                     break;
                 case ATAnimalType.Monkey:
-                    SoundManager.PlaySFX("MonkeyTap");
+                    SoundManager.PlaySFX("MonkeyAngry");
                     break;
             }
         }
