@@ -13,8 +13,11 @@ public class GameSwipeController : MonoBehaviour {
 	private bool catchSwipe = false;
 
 	public void Start() {
-		// The threshold is about a fifth of an inch, so 320 dpi gives 64 px.
-		swipeThreshold = Screen.dpi * 0.2f;
+		// The threshold is about a fifth of an inch, so 320 dpi gives 64 px. An unknown density (0)
+		// keeps the threshold as it is.
+		if(Screen.dpi > 0) {
+			swipeThreshold = Screen.dpi * 0.2f;
+		}
 	}
 
     /// <summary>

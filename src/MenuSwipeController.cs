@@ -22,8 +22,11 @@ public class MenuSwipeController : MonoBehaviour {
     }
 
 	public void Start() {
-		// About a fifth of an inch of travel, so 320 dpi gives 64 px.
-		swipeThreshold = Screen.dpi * 0.2f;
+		// About a fifth of an inch of travel, so 320 dpi gives 64 px. An unknown density (0) keeps
+		// the 50 px default.
+		if(Screen.dpi > 0) {
+			swipeThreshold = Screen.dpi * 0.2f;
+		}
 
 		// Levels from 16 up are on page 2, so the picker opens there.
 		if(GameState.Instance.currentLevel >= 16) {
