@@ -73,6 +73,7 @@ public class MenuSwipeController : MonoBehaviour {
     private void On_SwipeStart(Gesture gesture) {
     	catchSwipe = true;
     	touchEnabled = false;
+    	StopAllCoroutines();
     }
 
 

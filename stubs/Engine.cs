@@ -207,6 +207,10 @@ namespace UnityEngine
             Engine.Advance(r);
             return new Coroutine();
         }
+
+        public void StopAllCoroutines() {
+            Engine.StopRoutines(this);
+        }
     }
 
     public class Coroutine
@@ -418,6 +422,10 @@ namespace UnityEngine
             r.due = time + (wait != null ? wait.seconds : 0f);
             r.frame = frameCount;
             routines.Add(r);
+        }
+
+        internal static void StopRoutines(MonoBehaviour owner) {
+            routines.RemoveAll(r => r.owner == owner);
         }
 
         internal static void Destroy(Object obj) {
